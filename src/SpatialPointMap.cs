@@ -106,11 +106,11 @@ namespace FEMur.Geometry
         {
             // No existing key is looked up before adding. Tolerance-equal or identical points are
             // all kept, and Count includes each of them.
-            var (cx, cy, cz) = CellOf(point);
-            if (!_cells.TryGetValue((cx, cy, cz), out var home))
+            var cell = CellOf(point);
+            if (!_cells.TryGetValue(cell, out var home))
             {
                 home = new List<KeyValuePair<Point3, TValue>>();
-                _cells[(cx, cy, cz)] = home;
+                _cells[cell] = home;
             }
             home.Add(new KeyValuePair<Point3, TValue>(point, value));
         }
